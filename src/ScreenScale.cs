@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ScreenScale : MonoBehaviour {
+	public int maxHeight = 1024;
+	void Start () {
+		// The scale is capped at 1, so it only shrinks. For example, 3840x2160 with maxHeight 1024
+		// becomes 1820x1024.
+		float scale = (float)maxHeight / (float)Screen.height;
+		if(scale > 1f){
+			scale = 1f;
+		}
+		int width = (int)((float)Screen.width * scale);
+		int height = (int)((float)Screen.height * scale);
+		if(Screen.height != height)
+		{
+			Screen.SetResolution(width, height, true, 15);
+		}
+	}
+}
