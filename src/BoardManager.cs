@@ -238,7 +238,7 @@ public class BoardManager : MonoBehaviour {
         playerListMng.ResetPlayerInfo();
         cardManager.ResetAllCard();
         isPractice = false;
-        roundMng.RoundInit();
+        roundMng.RoundInit(playerListMng.playerList_mst.Count);
 
         // モヤ字をフェードアウト
         if (moyajiAction)

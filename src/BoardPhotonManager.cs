@@ -887,7 +887,7 @@ public class BoardPhotonManager : Photon.MonoBehaviour
                     else
                     {
                         Debug.Log("練習モード開始メッセージの表示");
-                        GameManagers.menu.AddBox(MenuManager.enMenu.popupPracticeInfo, isDummyWindow: true);
+                        GameManagers.menu.AddBox(MenuManager.enMenu.popupPracticeInfo, isOnlyOne: true);
                     }
 
                 }

@@ -1,22 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ChatSystem : MonoBehaviour
+public partial class ChatSystem : Photon.MonoBehaviour
 {
 	public  Text m_log_area;
 	public  InputField m_input_area;
-	public  PhotonView photonView;
 
 	void Awake()
-	{
-	}
-	
-	private void Start()
-	{
-	}
-	
-
-	public void AddLog( string new_line )
 	{
 	}
 	
@@ -25,6 +15,6 @@ public class ChatSystem : MonoBehaviour
 		Debug.Log("ChatSystem.SendMessage");
 		// PhotonTargets.All includes the sender, so its own line also arrives back through the
 		// same RPC.
-		this.photonView.RPC("SendChat",PhotonTargets.All, this.m_input_area.text + "\n" );
+		this.photonView.RPC("SendChat",PhotonTargets.All, this.chatInputBox.text + "\n" );
 	}
 }

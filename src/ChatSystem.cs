@@ -10,7 +10,7 @@ using System.Text.RegularExpressions; // 文字置換え
 /// Enter opens the input field, Enter with text sends it to everyone by RPC, and Enter on an empty
 /// field closes input.
 /// </summary>
-public class ChatSystem : Photon.MonoBehaviour, IDeselectHandler, ISelectHandler, IUpdateSelectedHandler {
+public partial class ChatSystem : Photon.MonoBehaviour, IDeselectHandler, ISelectHandler, IUpdateSelectedHandler {
 
 	public InputField chatInputBox;
 	public Button submitButton;

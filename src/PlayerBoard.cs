@@ -255,7 +255,7 @@ public class PlayerBoard
         SetReady(false);
 
         // なぜか "CPUマーク" から入る奴がいる。
-        if(playerTask.entrant == PlayerListManager.stPLAYER_INFO.en_ENTRANT.CPU) {
+        if(playerTask.entrant == PlayerListManager.enENTRANT.cpu) {
             SetCpu(true);
         }else{
             SetCpu(false);

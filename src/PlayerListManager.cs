@@ -1206,6 +1206,11 @@ public class PlayerListManager : MonoBehaviour
         return playerList_mst[this_id].photonId;
     }
 
+	// 最後のプレイヤー情報の受領後に呼ばれる、人数分のUI再設定
+	public void SetUI_max_player()
+	{
+	}
+
 	public void RepaintAllPlayerList()
 	{
 		foreach ( stPLAYER_INFO player in playerList_mst )

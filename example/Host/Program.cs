@@ -1,0 +1,67 @@
+// The start: plays the engine's part. It registers the scenes, loads "Title", runs frames, and
+// takes typed commands from standard input (the device and the screen, stood in for).
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public static int Main()
+	{
+		Scenes.Register();
+		Engine.LoadScene("Title");
+		Engine.Frame();
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			if (!Command(line.Trim(), Console.Out)) break;
+		}
+		return 0;
+	}
+
+	/// <summary>Runs one typed command, then a frame; false on quit.</summary>
+	public static bool Command(string line, System.IO.TextWriter screen)
+	{
+		var parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0) return true;
+		string arg = parts.Length > 1 ? parts[1] : "";
+		GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+		switch (parts[0])
+		{
+			case "quit": return false;
+			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return !Engine.QuitRequested;
+			case "show": Show(screen); return true;
+			case "key":
+				KeyCode key;
+				if (!Enum.TryParse(arg, out key)) { screen.WriteLine("no such key: " + arg); return true; }
+				Input.Press(key);
+				break;
+			case "click": case "hover": case "drag": case "type": case "slider":
+				if (!target) { screen.WriteLine("nothing active at " + arg); return true; }
+				if (parts[0] == "click") Pointer.Click(target);
+				else if (parts[0] == "hover") Pointer.Hover(target);
+				else if (parts[0] == "drag") Pointer.Drag(target, Vector2.zero, new Vector2(10, -10));
+				else if (parts[0] == "type") target.GetComponent<InputField>().text = parts.Length > 2 ? parts[2] : "";
+				else target.GetComponent<Slider>().value = float.Parse(parts[2], CultureInfo.InvariantCulture);
+				break;
+			default: screen.WriteLine("unknown command: " + parts[0]); return true;
+		}
+		Engine.Frame();
+		return !Engine.QuitRequested;
+	}
+
+	/// <summary>The screen: every active object that carries text, with its path.</summary>
+	public static void Show(System.IO.TextWriter screen)
+	{
+		foreach (var b in Engine.AllBehaviours(true))
+		{
+			string text = b is Text t ? t.text : b is InputField f ? f.text : null;
+			if (!string.IsNullOrEmpty(text)) screen.WriteLine(Path(b.transform) + ": " + text.Replace("\r", "").Replace("\n", "\\n"));
+		}
+	}
+
+	public static string Path(Transform t) { return (t.parent ? Path(t.parent) : "") + "/" + t.name; }
+}
