@@ -378,7 +378,7 @@ public class BoardManager : MonoBehaviour {
         foreach (var tileList_row in tileList)
         {
             Debug.Log("InitBoardCreate - 盤面ループ（行） - begin");
-            foreach (var tileList_value in tileList_row)
+            foreach (var tileList_value in tileList_row.ToArray())
             {
                 Debug.Log("InitBoardCreate - 盤面ループ（列） - begin");
 

@@ -585,7 +585,7 @@ public class PlayerListManager : MonoBehaviour
 
 		// Writes back by position i, which matches the foreach order; the list must not change
 		// size inside the loop.
-		foreach (stPLAYER_INFO player in playerList_mst ) 
+		foreach (stPLAYER_INFO player in playerList_mst.ToArray() ) 
 		{
             stPLAYER_INFO player_temp = player;
 			player_temp.resetDangos( this.defaultColorsCount );
@@ -630,7 +630,7 @@ public class PlayerListManager : MonoBehaviour
 	public void ResetAllReady()
 	{
 		int i = 0;
-		foreach (stPLAYER_INFO player in playerList_mst )
+		foreach (stPLAYER_INFO player in playerList_mst.ToArray() )
 		{
             stPLAYER_INFO player_temp = player;
             player_temp.ResetReady();               //リセットする
@@ -715,7 +715,7 @@ public class PlayerListManager : MonoBehaviour
         }
 
         int num = 0;
-		foreach ( stPLAYER_INFO player in this.playerList_mst ) 
+		foreach ( stPLAYER_INFO player in this.playerList_mst.ToArray() ) 
 		{
 			Debug.LogWarning( num + "★ myPlayerList.colorsCount" + player.colorsCount );
 			// CreatePlayerBoard changes the loop copy, so it is written back by position to keep
@@ -792,7 +792,7 @@ public class PlayerListManager : MonoBehaviour
 
 		plPanel.Clear();
 		int index = 0;
-		foreach ( stPLAYER_INFO myPlayerList in playerList_mst )
+		foreach ( stPLAYER_INFO myPlayerList in playerList_mst.ToArray() )
 		{
 			plPanel.Add( myPlayerList );
 			if ( ! isFadeIn )
@@ -856,7 +856,7 @@ public class PlayerListManager : MonoBehaviour
 	public void ReSortId()
 	{
 		int index = 0;
-		foreach (stPLAYER_INFO player in playerList_mst )
+		foreach (stPLAYER_INFO player in playerList_mst.ToArray() )
 		{
 			stPLAYER_INFO player_temp = player;
 			player_temp.SetId = index;

@@ -102,6 +102,7 @@ namespace UnityEngine
 				if (b.started && b.isActiveAndEnabled) { Send(b, "Update"); Send(b, "FixedUpdate"); }
 			foreach (var co in coroutines.ToList())
 			{
+				if (co.routine.Current is WWW www) www.Settle();
 				if (co.done || co.routine.Current is CustomYieldInstruction y && y.keepWaiting) continue;
 				Step(co);
 			}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using static Build;
+
+public static partial class Scenes
+{
+	static void Lobby() { }
+}
