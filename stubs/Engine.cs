@@ -86,6 +86,7 @@ namespace UnityEngine
 			try { scenes[index].Value(); }
 			finally { loading = false; }
 			foreach (var g in roots.Except(kept).ToList()) Wake(g);
+			FlushDestroy();
 			foreach (var b in AllBehaviours(true)) Send(b, "OnLevelWasLoaded", index);
 		}
 
@@ -112,8 +113,7 @@ namespace UnityEngine
 				invokes.Remove(p);
 				if (Object.Alive(p.owner)) Send(p.owner, p.method);
 			}
-			foreach (var o in destroyQueue.ToList()) Kill(o);
-			destroyQueue.Clear();
+			FlushDestroy();
 			DoLoad();
 			Input.EndFrame();
 		}
@@ -123,6 +123,13 @@ namespace UnityEngine
 		{
 			int n = (int)Math.Round(seconds / Time.deltaTime);
 			for (int i = 0; i < n && !QuitRequested; i++) Frame();
+		}
+
+		static void FlushDestroy()
+		{
+			var list = destroyQueue.ToList();
+			destroyQueue.Clear();
+			foreach (var o in list) Kill(o);
 		}
 
 		internal static void Step(Coroutine co)
