@@ -257,7 +257,7 @@ public class BoardManager : MonoBehaviour {
     {
         // ゲームを開始状態に設定
         playerListMng.isGameEnd = false;
-        playerListMng.DeletePlayerPanel();
+        playerListMng.DeletePlayerPanel(false);
         // プレイヤーを表示順で id を採番しなおす
         playerListMng.ReSortId();
         playerListMng.CreatePlayerPanel(false);

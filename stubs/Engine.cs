@@ -90,9 +90,10 @@ namespace UnityEngine
 			foreach (var b in AllBehaviours(true)) Send(b, "OnLevelWasLoaded", index);
 		}
 
-		/// <summary>Runs one frame: Start, Update and FixedUpdate, coroutines, Invokes, Destroy, a requested scene load.</summary>
+		/// <summary>Runs one frame: Start, Update and FixedUpdate, coroutines, Invokes, Destroy, a requested scene load. Destroys asked for between frames (by input) take effect first.</summary>
 		public static void Frame()
 		{
+			FlushDestroy();
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			BeforeFrame?.Invoke();
@@ -316,7 +317,7 @@ namespace UnityEngine
 		static bool Serializable(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
-			if (t.IsArray) return Serializable(t.GetElementType());
+			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
 			return t.IsSerializable || t.Assembly == typeof(Engine).Assembly && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType;
 		}

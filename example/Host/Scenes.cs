@@ -25,13 +25,13 @@ public static partial class Scenes
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
-	/// <summary>A menu box prefab: BoxAdmin, a title, a close button.</summary>
-	static GameObject Box(string name, string title = null)
+	/// <summary>A menu box prefab: BoxAdmin, a title, a close button that closes it through MenuManager.</summary>
+	static GameObject Box(string name, string title = null, bool closeButton = true)
 	{
 		var box = Prefab(name);
 		var admin = box.AddComponent<BoxAdmin>();
 		if (title != null) Text("Title", box, title);
-		Button("CloseButton", box, admin, "AnimeChange_fadeout", null, "閉じる");
+		if (closeButton) Button("CloseButton", box, admin, "AnimeChange_fadeout", null, "閉じる");
 		return box;
 	}
 
