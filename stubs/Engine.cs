@@ -97,11 +97,22 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			BeforeFrame?.Invoke();
-			var live = AllBehaviours(true).OfType<MonoBehaviour>().ToList();
+			var live = new List<MonoBehaviour>();
+			foreach (var root in roots.ToList()) Collect(root, live);
 			foreach (var b in live)
 				if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
 			foreach (var b in live)
-				if (b.started && b.isActiveAndEnabled) { Send(b, "Update"); Send(b, "FixedUpdate"); }
+			{
+				MethodInfo[] loop;
+				if (!updates.TryGetValue(b.GetType(), out loop))
+					updates[b.GetType()] = loop = new[] { FindMethod(b.GetType(), "Update"), FindMethod(b.GetType(), "FixedUpdate") };
+				MethodInfo update = loop[0], fixedUpdate = loop[1];
+				if ((update != null || fixedUpdate != null) && b.started && b.isActiveAndEnabled)
+				{
+					if (update != null) Call(b, update, null);
+					if (fixedUpdate != null) Call(b, fixedUpdate, null);
+				}
+			}
 			foreach (var co in coroutines.ToList())
 			{
 				if (co.routine.Current is WWW www) www.Settle();
@@ -178,6 +189,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The enabled scripts of an active object and its active children, in hierarchy order.</summary>
+		static void Collect(GameObject go, List<MonoBehaviour> list)
+		{
+			if (!go.activeSelf || go.destroyed) return;
+			foreach (var c in go.components)
+				if (c is MonoBehaviour m && m.enabled && !m.destroyed) list.Add(m);
+			foreach (var t in go.transform.children) Collect(t.gameObject, list);
+		}
+
 		internal static List<GameObject> Tree(GameObject go)
 		{
 			var list = new List<GameObject> { go };
@@ -231,6 +251,7 @@ namespace UnityEngine
 
 		// ---- messages -------------------------------------------------------------------------
 
+		static readonly Dictionary<Type, MethodInfo[]> updates = new Dictionary<Type, MethodInfo[]>();
 		static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 		/// <summary>The method of that name on the most derived class, private ones included, as Unity finds messages.</summary>
 		public static MethodInfo FindMethod(Type type, string name)
@@ -250,10 +271,14 @@ namespace UnityEngine
 		{
 			var m = FindMethod(target.GetType(), message);
 			if (m == null) return false;
-			var ps = m.GetParameters();
-			try { m.Invoke(target, ps.Length == 0 ? null : args.Take(ps.Length).ToArray()); }
-			catch (Exception e) { Debug.LogError(Unwrap(e)); }
+			int n = m.GetParameters().Length;
+			Call(target, m, n == 0 ? null : args.Take(n).ToArray());
 			return true;
+		}
+		static void Call(Component target, MethodInfo m, object[] args)
+		{
+			try { m.Invoke(target, args); }
+			catch (Exception e) { Debug.LogError(Unwrap(e)); }
 		}
 		public static Exception Unwrap(Exception e) { return e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e; }
 
