@@ -28,7 +28,7 @@ public static class Program
 		var parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (parts.Length == 0) return true;
 		string arg = parts.Length > 1 ? parts[1] : "";
-		GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+		GameObject target = parts.Length > 1 ? Find(parts[1]) : null;
 		switch (parts[0])
 		{
 			case "quit": return false;
@@ -63,5 +63,27 @@ public static class Program
 		}
 	}
 
-	public static string Path(Transform t) { return (t.parent ? Path(t.parent) : "") + "/" + t.name; }
+	/// <summary>The path `show` prints: "[n]" marks the n-th of several active siblings of one name.</summary>
+	public static string Path(Transform t)
+	{
+		var siblings = t.parent ? t.parent.Cast<Transform>() : Engine.Roots.Select(g => g.transform);
+		int n = siblings.Where(s => s.name == t.name && s.gameObject.activeInHierarchy).ToList().IndexOf(t);
+		return (t.parent ? Path(t.parent) : "") + "/" + t.name + (n > 0 ? "[" + n + "]" : "");
+	}
+
+	/// <summary>The active object at a path as `show` prints it.</summary>
+	public static GameObject Find(string path)
+	{
+		Transform found = null;
+		foreach (var part in path.Trim('/').Split('/'))
+		{
+			int n = 0, open = part.LastIndexOf('[');
+			string name = part;
+			if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n)) name = part.Substring(0, open);
+			var level = found ? found.Cast<Transform>() : Engine.Roots.Select(g => g.transform);
+			found = level.Where(t => t.name == name && t.gameObject.activeInHierarchy).Skip(n).FirstOrDefault();
+			if (!found) return null;
+		}
+		return found.gameObject;
+	}
 }
