@@ -242,7 +242,7 @@ public static partial class Scenes
 		var ime = Add<ImeText>("Ime", box);
 		ime.ime.baseInput = chat.chatInputBox;
 		ime.ime.imeText = Text("Text", ime.gameObject);
-		ime.ime.dbgStartTxt = Add<Text>("DebugStart", ime.gameObject);
-		ime.ime.dbgNowTxt = Add<Text>("DebugNow", ime.gameObject);
+		ime.ime.dbgStartTxt = Add<Text>("DebugStart", Go("Debug", ime.gameObject, false));
+		ime.ime.dbgNowTxt = Add<Text>("DebugNow", ime.ime.dbgStartTxt.transform.parent);
 	}
 }

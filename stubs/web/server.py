@@ -2,15 +2,19 @@
 # Stand-in for the game's web server (version check, download page address, SendLog): asked
 # through a proxy, it answers a GET with the file under this folder at the address's path, whatever
 # the host name, 404 otherwise, and logs every request line with its query.
-import http.server, os, sys, urllib.parse
+# Usage: server.py [PORT [ROOT]] (ROOT defaults to this folder).
+import http.server, os, sys, threading, urllib.parse
 
-ROOT = os.path.dirname(os.path.abspath(__file__))
+ROOT = os.path.abspath(sys.argv[2]) if len(sys.argv) > 2 else os.path.dirname(os.path.abspath(__file__))
+LOG = threading.Lock()
 
 class Handler(http.server.BaseHTTPRequestHandler):
     def do_GET(self):
         path = urllib.parse.unquote(urllib.parse.urlsplit(self.path).path)
         file = os.path.normpath(os.path.join(ROOT, path.lstrip("/")))
-        print("GET " + self.path, flush=True)
+        with LOG:
+            sys.stdout.write("GET " + self.path + "\n")
+            sys.stdout.flush()
         if file.startswith(ROOT + os.sep) and os.path.isfile(file) and not file.endswith(".py"):
             body = open(file, "rb").read()
             self.send_response(200)
