@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Pending> invokes = new List<Pending>();
-		internal static bool loading;
+		internal static bool loading, inFrame, inputDestroys;
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static int requestedScene = -1;
 
@@ -46,7 +46,7 @@ namespace UnityEngine
 		{
 			foreach (var g in roots.ToList()) Tree(g).ForEach(o => { o.destroyed = true; o.components.ForEach(c => c.destroyed = true); });
 			roots.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
-			requestedScene = -1; QuitRequested = false; Opened.Clear(); LoadedLevel = -1; LoadedLevelName = "";
+			requestedScene = -1; QuitRequested = false; inFrame = inputDestroys = false; Opened.Clear(); LoadedLevel = -1; LoadedLevelName = "";
 			Time.time = 0; Time.frameCount = 0; Input.Clear();
 			UnityEngine.EventSystems.EventSystem.Reset();
 			ResetStatics?.Invoke();
@@ -82,18 +82,22 @@ namespace UnityEngine
 			var kept = roots.ToList();
 			LoadedLevel = index;
 			LoadedLevelName = scenes[index].Key;
-			loading = true;
+			bool wasInFrame = inFrame;
+			inFrame = loading = true;
 			try { scenes[index].Value(); }
 			finally { loading = false; }
 			foreach (var g in roots.Except(kept).ToList()) Wake(g);
 			FlushDestroy();
 			foreach (var b in AllBehaviours(true)) Send(b, "OnLevelWasLoaded", index);
+			inFrame = wasInFrame;
 		}
 
 		/// <summary>Runs one frame: Start, Update and FixedUpdate, coroutines, Invokes, Destroy, a requested scene load. Destroys asked for between frames (by input) take effect first.</summary>
 		public static void Frame()
 		{
-			FlushDestroy();
+			if (inputDestroys) FlushDestroy();
+			inputDestroys = false;
+			inFrame = true;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			BeforeFrame?.Invoke();
@@ -128,6 +132,7 @@ namespace UnityEngine
 			FlushDestroy();
 			DoLoad();
 			Input.EndFrame();
+			inFrame = false;
 		}
 
 		/// <summary>Runs the frames of that much game time.</summary>

@@ -32,7 +32,12 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Copy(original, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Copy(original, position); }
 
-		public static void Destroy(Object obj) { if (Alive(obj)) Engine.destroyQueue.Add(obj); }
+		public static void Destroy(Object obj)
+		{
+			if (!Alive(obj)) return;
+			Engine.destroyQueue.Add(obj);
+			if (!Engine.inFrame) Engine.inputDestroys = true;
+		}
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;

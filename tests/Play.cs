@@ -85,6 +85,15 @@ static class Play
 		Engine.Frame();
 	}
 
+	/// <summary>A save made before the program starts (Fresh with keepSave then loads it).</summary>
+	public static void Saved(Action<SaveLoad.stPLAYER_INFO> change)
+	{
+		Environment.SetEnvironmentVariable("UNITY_PREFS_DIR", Directory.CreateTempSubdirectory("dango-prefs").FullName);
+		SaveLoad.Load();
+		change(SaveLoad.Data.playerInfo);
+		SaveLoad.Save();
+	}
+
 	/// <summary>Typed commands, as the host takes them.</summary>
 	public static void Do(params string[] commands)
 	{
