@@ -137,11 +137,16 @@ static class Play
 		Do("type " + Create + "/RoomNameInput " + name, "click " + Create + "/CreateButton", "wait 3");
 	}
 
-	/// <summary>Picks a card whenever the game asks, until the result box shows (or time runs out).</summary>
-	public static void PlayToResult(float limitSeconds = 900)
+	/// <summary>Picks a card whenever the game asks, until the result box shows (or time runs out); returns who was moving at each look.</summary>
+	public static System.Collections.Generic.List<string> PlayToResult(float limitSeconds = 900)
 	{
+		var movers = new System.Collections.Generic.List<string>();
 		for (float t = 0; t < limitSeconds && !At(Menu + "/resultGame(Clone)"); t += 0.5f)
 		{
+			if (GameManagers.Mode.GameMode == ModeManager.enGAME_MODE.movePopup)
+			{
+				movers.Add(GameManagers.PlayerList.playerList_mst[GameManagers.BoardList.roundMng.roundAdmin.move.now].name);
+			}
 			if (GameManagers.Mode.GameMode == ModeManager.enGAME_MODE.selectCard)
 			{
 				var card = GameManagers.CardMng.cardPanels.SelectMany(p => p.Cast<Transform>()).First(c => c.gameObject.activeInHierarchy);
@@ -149,5 +154,6 @@ static class Play
 			}
 			Do("wait 0.5");
 		}
+		return movers;
 	}
 }
