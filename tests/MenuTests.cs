@@ -75,4 +75,33 @@ public class MenuTests
 		var png = File.ReadAllBytes("screenshot.png");
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[..4]);
 	}
+
+	[Fact]
+	public void BoxesOpenedOnlyOnceRefuseASecondAndDeleteBoxClosesEveryOneOfItsType()
+	{
+		Play.Fresh();
+		var menu = GameManagers.menu;
+		Assert.True(menu.AddBox(MenuManager.enMenu.popupResizeWindow, true));
+		Assert.Null(menu.AddBox(MenuManager.enMenu.popupResizeWindow, true));
+		menu.AddBox(MenuManager.enMenu.popupResizeWindow);
+		Play.Do("wait 0.1");
+		Assert.Equal(2, menu.GetMenuCount(MenuManager.enMenu.popupResizeWindow));
+		menu.DeleteBox(MenuManager.enMenu.popupResizeWindow);
+		Play.Do("wait 0.1");
+		Assert.False(Play.At(Play.Menu + "/popupResizeWindow(Clone)"));
+		Assert.Equal(0, menu.GetMenuCount(MenuManager.enMenu.popupResizeWindow));
+	}
+
+	[Fact]
+	public void MessagesStopAtTheRowLimitAndLeaveAfterTheirLifeTime()
+	{
+		Play.Fresh();
+		for (int i = 0; i < 6; i++) GameManagers.menu.Message.AddMessage("お知らせ" + i, PopMessageManager.enICON_MESSAGE.question, 1f + i);
+		Play.Do("wait 0.1");
+		Assert.Equal(5, Play.At("/Canvas/Messages").transform.childCount);
+		Assert.Equal("？", Play.Text("/Canvas/Messages/Message(Clone)/IconText"));
+		Assert.DoesNotContain("お知らせ5", Play.Screen());
+		Play.Do("wait 2.1");
+		Assert.Equal(3, Play.At("/Canvas/Messages").transform.childCount);
+	}
 }
