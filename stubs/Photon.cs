@@ -70,13 +70,17 @@ public static class PhotonNetwork
 
 	static void JoinLobbyLater()
 	{
-		Later(() => connectionStateDetailed = PeerState.JoinedLobby, "OnJoinedLobby");
-		Later(null, "OnReceivedRoomListUpdate");
+		Later(() => { connectionStateDetailed = PeerState.JoinedLobby; Later(null, "OnReceivedRoomListUpdate"); }, "OnJoinedLobby");
 	}
 
 	public static bool CreateRoom(string roomName, bool isVisible, bool isOpen, int maxPlayers)
 	{
-		if (!inLobby) { Debug.LogError("CreateRoom failed. Client is not on Master Server or not yet ready to call operations."); return false; }
+		if (!inLobby)
+		{
+			Debug.LogError("CreateRoom failed. Client is not on Master Server or not yet ready to call operations.");
+			Later(null, "OnPhotonCreateRoomFailed");
+			return false;
+		}
 		connectionStateDetailed = PeerState.Joining;
 		Later(() =>
 		{

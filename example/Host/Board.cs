@@ -223,6 +223,7 @@ public static partial class Scenes
 		mode.easyBtn = Button("EasyButton", practice, mode, "GP_PracticeStart", (int)BoardManager.enCPU_LEVEL.low, "かんたん").gameObject;
 		mode.normalBtn = Button("NormalButton", practice, mode, "GP_PracticeStart", (int)BoardManager.enCPU_LEVEL.normal, "ふつう").gameObject;
 		mode.hardBtn = Button("HardButton", practice, mode, "GP_PracticeStart", (int)BoardManager.enCPU_LEVEL.high, "むずかしい").gameObject;
+		Button("RecruitButton", practice, mode, "GP_PopupPracticeInfo", null, "募集する");
 		Button("CloseButton", practice, mode, "GP_CloseInfo", null, "閉じる");
 		menu.objBox[(int)MenuManager.enMenu.popupPracticeInfo] = practice;
 	}
@@ -234,8 +235,10 @@ public static partial class Scenes
 		chat.photonView = box.AddComponent<PhotonView>();
 		chat.sendLog = box.AddComponent<SendLog>();
 		chat.sendLog.url = SendLogUrl;
-		Add<ChatHeader>("Header", box);
-		Add<ChatFooter>("Footer", box);
+		var header = Add<ChatHeader>("Header", box);
+		header.ChatWindowRect = (RectTransform)box.transform;
+		header.gameObject.AddComponent<Button>().onClick.AddPersistent(header, "PushMinimais");
+		Add<ChatFooter>("Footer", box).ChatWindowRect = (RectTransform)box.transform;
 		var reset = Add<WindowReset>("ResetButton", box);
 		reset.chatSystemRect = (RectTransform)box.transform;
 		reset.gameObject.AddComponent<Button>().onClick.AddPersistent(reset, "PushWindowReset");
