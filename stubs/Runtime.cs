@@ -57,8 +57,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static int loadedLevel { get { return Engine.LoadedLevel; } }
 		public static string loadedLevelName { get { return Engine.LoadedLevelName; } }
-		/// <summary>The game's data folder: where the build put it, or UNITY_DATA_PATH.</summary>
-		public static string dataPath { get { return Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? AppContext.BaseDirectory.TrimEnd('/'); } }
+		/// <summary>The game's data folder: where the build put it (Resources/ sits there).</summary>
+		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/'); } }
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
 		public static void Quit() { Engine.QuitRequested = true; }

@@ -86,8 +86,7 @@ public class BoardTests
 		Play.Do("type /GameAdmin/ChatSystem_Box/ChatInput こんにちは", "key Return");
 		Assert.Equal("ゲスト団子> こんにちは", Play.Text("/GameAdmin/ChatSystem_Box/Log/ChatLine(Clone)/Text"));
 		Assert.Equal("", input.text);
-		for (int i = 0; i < 100 && !Play.Requests.Any(r => r.Contains("text=" + WebUtility.UrlEncode("こんにちは"))); i++) System.Threading.Thread.Sleep(20);
-		Assert.Contains(Play.Requests, r => r.Contains("room=" + WebUtility.UrlEncode("ちゃっと部屋") + "&text=" + WebUtility.UrlEncode("こんにちは")));
+		Assert.True(Play.Requested("room=" + WebUtility.UrlEncode("ちゃっと部屋") + "&text=" + WebUtility.UrlEncode("こんにちは")));
 		Play.Do("key Return");
 		Assert.False(input.interactable);
 	}

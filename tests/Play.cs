@@ -66,6 +66,13 @@ static class Play
 		if (web != null && !web.HasExited) { web.Kill(); web.WaitForExit(); }
 	}
 
+	/// <summary>Whether the web server logged a request holding that text (waiting up to 2 s: senders do not wait).</summary>
+	public static bool Requested(string part)
+	{
+		for (int i = 0; i < 100 && !Requests.Any(r => r.Contains(part)); i++) System.Threading.Thread.Sleep(20);
+		return Requests.Any(r => r.Contains(part));
+	}
+
 	/// <summary>What the web server answers for do_ver.txt and do_url.txt.</summary>
 	public static void Serve(string version, string url = "https://downloads.example/dango/")
 	{

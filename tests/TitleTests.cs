@@ -15,7 +15,7 @@ public class TitleTests
 		Assert.Equal("最新バージョンです。", Play.Text(Status));
 		Play.Do("wait 4.5");
 		Assert.Equal("lobbyBoardGame", Application.loadedLevelName);
-		Assert.Contains(Play.Requests, r => r.Contains("text=__ACCESS__"));
+		Assert.True(Play.Requested("sendlog?name=none&score=2&time=1&room=__ACCESS__&text=__ACCESS__"));
 	}
 
 	[Theory]
