@@ -47,7 +47,7 @@ namespace UnityEngine
 		}
 		public static Object FindObjectOfType(Type type)
 		{
-			return Engine.SceneObjects(false).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c) && Alive(c));
+			return Engine.SceneObjects(true).SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c) && Alive(c));
 		}
 	}
 

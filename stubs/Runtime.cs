@@ -14,9 +14,10 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static bool isDebugBuild { get { return false; } }
-		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+		public static void Log(object message) { Line("", message); }
+		public static void LogWarning(object message) { Line("Warning: ", message); }
+		public static void LogError(object message) { Line("Error: ", message); }
+		static void Line(string kind, object message) { Console.Error.WriteLine(kind + (message + "").Replace("\r", "").Replace("\n", " | ")); }
 	}
 
 	public static class Time
@@ -62,8 +63,9 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
 		public static void Quit() { Engine.QuitRequested = true; }
-		public static void OpenURL(string url) { Engine.Opened.Add(url); Console.Error.WriteLine("OpenURL: " + url); }
-		public static void ExternalEval(string script) { Engine.Opened.Add(script); Console.Error.WriteLine("ExternalEval: " + script); }
+		/// <summary>No browser here: what would open is printed (on the host's screen) and kept in Engine.Opened.</summary>
+		public static void OpenURL(string url) { Engine.Opened.Add(url); Console.WriteLine("OpenURL: " + url); }
+		public static void ExternalEval(string script) { Engine.Opened.Add(script); Console.WriteLine("ExternalEval: " + script); }
 		/// <summary>Writes a blank PNG of the screen's size: the renderer is not here.</summary>
 		public static void CaptureScreenshot(string filename) { File.WriteAllBytes(filename, Png.Blank(Screen.width, Screen.height)); }
 	}
