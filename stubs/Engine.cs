@@ -120,7 +120,7 @@ namespace UnityEngine
 			foreach (var co in coroutines.ToList())
 			{
 				if (co.routine.Current is WWW www) www.Settle();
-				if (co.done || co.routine.Current is CustomYieldInstruction y && y.keepWaiting) continue;
+				if (co.done || co.frame == Time.frameCount || co.routine.Current is CustomYieldInstruction y && y.keepWaiting) continue;
 				Step(co);
 			}
 			coroutines.RemoveAll(c => c.done);

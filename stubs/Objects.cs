@@ -201,6 +201,7 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal bool done;
+		internal int frame;     // started in this frame: resumed from the next one
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -209,7 +210,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var co = new Coroutine { owner = this, routine = routine };
+			var co = new Coroutine { owner = this, routine = routine, frame = Time.frameCount };
 			Engine.coroutines.Add(co);
 			Engine.Step(co);
 			return co;
