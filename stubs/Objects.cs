@@ -122,7 +122,6 @@ namespace UnityEngine
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T>() { return GetComponents<T>().FirstOrDefault(); }
-		public Component GetComponent(Type type) { return owner.components.FirstOrDefault(c => type.IsInstanceOfType(c) && Alive(c)); }
 		public T[] GetComponents<T>() { return owner.components.Where(c => Alive(c)).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>()
 		{
