@@ -44,7 +44,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object, pending call and time: a fresh player.</summary>
 		public static void Reset()
 		{
-			foreach (var g in roots.ToList()) Tree(g).ForEach(o => { o.destroyed = true; o.components.ForEach(c => c.destroyed = true); });
+			foreach (var g in roots.ToList()) MarkDestroyed(g);
 			roots.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
 			requestedScene = -1; QuitRequested = false; inFrame = inputDestroys = false; Opened.Clear(); LoadedLevel = -1; LoadedLevelName = "";
 			Time.time = 0; Time.frameCount = 0; Input.Clear();
@@ -174,9 +174,14 @@ namespace UnityEngine
 			var t = go.transform;
 			if (t.parentTrans != null) t.parentTrans.children.Remove(t);
 			roots.Remove(go);
-			foreach (var g in Tree(go)) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
+			MarkDestroyed(go);
 			coroutines.RemoveAll(c => c.owner.destroyed);
 			invokes.RemoveAll(p => p.owner.destroyed);
+		}
+
+		static void MarkDestroyed(GameObject go)
+		{
+			foreach (var g in Tree(go)) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
 		}
 
 		/// <summary>Awake for the scripts of active objects that have not had it, then OnEnable or OnDisable where the state changed.</summary>
@@ -224,16 +229,14 @@ namespace UnityEngine
 		internal static Transform FindPath(Transform from, string path, bool activeOnly)
 		{
 			var parts = path.Split('/');
-			IEnumerable<Transform> level;
 			int i = 0;
 			if (path.StartsWith("/") || from == null)
 			{
-				if (path.StartsWith("/")) i = 1;
-				level = roots.Where(g => !g.destroyed && (!activeOnly || g.activeInHierarchy)).Select(g => g.transform);
-				if (from == null && !path.StartsWith("/"))
-					level = SceneObjects(activeOnly).Select(g => g.transform);
-				var first = level.FirstOrDefault(t => t.name == parts[i]);
-				from = first;
+				// An absolute path starts at a root; a relative one with no start matches its first name anywhere.
+				bool absolute = path.StartsWith("/");
+				if (absolute) i = 1;
+				var level = (absolute ? roots.Where(g => !activeOnly || g.activeInHierarchy) : SceneObjects(activeOnly)).Select(g => g.transform);
+				from = level.FirstOrDefault(t => t.name == parts[i]);
 				if (from == null) return null;
 				i++;
 			}
