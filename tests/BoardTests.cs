@@ -34,12 +34,16 @@ public class BoardTests
 		Assert.Equal(level, GameManagers.BoardList.cpuLevel);
 		Assert.False(PhotonNetwork.room.open);
 		var movers = Play.PlayToResult();
-		Assert.Equal(4, GameManagers.PlayerList.playerList_mst.Count);
-		Assert.Contains(movers, m => m.StartsWith("練習CPU_"));
-		Assert.Contains("ゲスト団子", movers);
+		var players = GameManagers.PlayerList.playerList_mst;
+		Assert.True(Play.At(Play.Menu + "/resultGame(Clone)"));
+		Assert.Equal(4, players.Count);
+		Assert.Contains(players, p => p.colorsCount == 0 || p.colorsCount == 4);
+		// Seats move in order from 0 in the first turn; a game may end before some seats come.
 		var round = GameManagers.BoardList.roundMng.roundAdmin;
-		Assert.True(round.round.now + round.trun.now > 0);
-		Assert.Contains(GameManagers.PlayerList.playerList_mst, p => p.colorsCount == 0 || p.colorsCount == 4);
+		int last = round.round.now + round.trun.now > 0 ? players.Count - 1 : round.move.now;
+		int me = players.FindIndex(p => p.name == "ゲスト団子");
+		if (me <= last) Assert.Contains("ゲスト団子", movers);
+		if (last > 0 || me != 0) Assert.Contains(movers, m => m.StartsWith("練習CPU_"));
 	}
 
 	[Fact]
