@@ -78,7 +78,6 @@ public static class PhotonNetwork
 		if (!inLobby)
 		{
 			Debug.LogError("CreateRoom failed. Client is not on Master Server or not yet ready to call operations.");
-			Later(null, "OnPhotonCreateRoomFailed");
 			return false;
 		}
 		connectionStateDetailed = PeerState.Joining;
@@ -94,6 +93,7 @@ public static class PhotonNetwork
 	public static bool JoinRoom(string roomName)
 	{
 		if (!inLobby) { Debug.LogError("JoinRoom failed. Client is not on Master Server or not yet ready to call operations."); return false; }
+		if (string.IsNullOrEmpty(roomName)) { Debug.LogError("JoinRoom failed: no room name given."); return false; }
 		connectionStateDetailed = PeerState.Joining;
 		Later(() =>
 		{

@@ -163,7 +163,14 @@ namespace UnityEngine.UI
 	}
 	public class InputField : Selectable
 	{
-		public string text = "";
+		string current = "";
+		/// <summary>Where the text shows, as Unity's InputField shows it (none: nowhere).</summary>
+		public Text textComponent;
+		public string text
+		{
+			get { return current; }
+			set { current = value ?? ""; if (textComponent) textComponent.text = current; }
+		}
 		public bool isFocused { get; private set; }
 		public void ActivateInputField() { isFocused = true; }
 		public void DeactivateInputField() { isFocused = false; }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,16 +23,34 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void CreatingARoomLoadsTheBoardWithItsNameSizeAndOptions()
+	public void CreatingARoomLoadsTheBoardWithItsNameAndTheTypedOptions()
 	{
-		Play.InRoom("おだんご部屋");
+		Play.InLobby();
+		var screen = new StringWriter();
+		Play.Do("type " + Play.Create + "/Players 2", "type " + Play.Create + "/Dangos 2", "type " + Play.Create + "/RoomNameInput おだんご部屋");
+		Assert.True(Program.Command("type " + Play.Create + "/CreateButton 5", screen));
+		Assert.Equal("no InputField at " + Play.Create + "/CreateButton", screen.ToString().Trim());
+		Play.Do("click " + Play.Create + "/CreateButton", "wait 3");
 		Assert.Equal("mainBoardGame", Application.loadedLevelName);
 		Assert.Equal("おだんご部屋", PhotonNetwork.room.name);
-		Assert.Equal(4, PhotonNetwork.room.maxPlayers);
+		Assert.Equal("2", Play.Text("/Canvas/Room/MaxPlayers"));
 		Assert.True(PhotonNetwork.isMasterClient);
-		Assert.Equal(3, GameManagers.PlayerList.defaultColorsCount);
+		Assert.Equal("2", Play.Text("/Canvas/Players/List/PlayerPanel(Clone)/Colors/Value"));
 		Assert.Equal(18, GameManagers.PlayerList.addDangosWithTurn);
 		Assert.Equal(8, GameManagers.PlayerList.addEnemysWithTurn);
+	}
+
+	[Fact]
+	public void ASecondLobbyVisitHasOneManagerAndADoubleClickOnCreateMakesTheRoomWithNoFailure()
+	{
+		Play.InLobby();
+		Play.Do("click /Canvas/Lobby/BackTitleButton", "wait 1", "click /Canvas/TitlePanel", "wait 6");
+		Assert.Single(Engine.AllBehaviours(true).OfType<PhotonManager>());
+		Play.Do("click " + Play.Create + "/CreateButton", "click " + Play.Create + "/CreateButton");
+		Assert.DoesNotContain("部屋の作成に失敗しました。", Play.Screen());
+		Play.Do("wait 3");
+		Assert.Equal("mainBoardGame", Application.loadedLevelName);
+		Assert.Equal("1", Play.Text("/Canvas/Room/NowPlayers"));
 	}
 
 	[Fact]

@@ -11,14 +11,13 @@ public static partial class Scenes
 	static void Lobby()
 	{
 		var canvas = Go("Canvas", (Transform)null);
-		Common(canvas, false);
+		var admin = Common(canvas, false);
 		var lobby = Go("Lobby", canvas);
 		Button("BackTitleButton", lobby, lobby.AddComponent<BackTitle>(), "GP_BackTitle", null, "タイトルへ");
 
-		// PhotonManager sits under a root that its Awake keeps across scenes; the parents of its
-		// packages are scene objects.
-		var root = Go("Photon", (Transform)null);
-		var photonGo = Go("PhotonManager", root);
+		// PhotonManager is a scene object where RPCTest looks for it, one a lobby (its Awake keeps
+		// only a root parent across scenes); the parents of its packages are scene objects.
+		var photonGo = Go("photonManager", Go("NetworkManager", admin));
 		photonGo.AddComponent<PhotonView>();
 		var photon = photonGo.AddComponent<PhotonManager>();
 		photon.isStartingConnection = true;
@@ -91,15 +90,25 @@ public static partial class Scenes
 		var creator = create.AddComponent<RoomSet>();
 		creator.isDefaultDrawRoomInfo = false;
 		creator.inputBox = Input("RoomNameInput", create);
-		creator.lobbyOption.ninzuuText = Text("Players", create, "4");
-		creator.lobbyOption.dangoCountText = Text("Dangos", create, "3");
-		creator.lobbyOption.addDangosText = Text("AddDangos", create, "18");
-		creator.lobbyOption.addEnemysText = Text("AddEnemys", create, "8");
+		creator.lobbyOption.ninzuuText = Option("Players", create, "4");
+		creator.lobbyOption.dangoCountText = Option("Dangos", create, "3");
+		creator.lobbyOption.addDangosText = Option("AddDangos", create, "18");
+		creator.lobbyOption.addEnemysText = Option("AddEnemys", create, "8");
 		creator.lobbyOption.prefabInitRoom = Prefab("CreateRoomInit");
 		creator.lobbyOption.prefabInitRoom.AddComponent<CreateRoomInit>();
 		Button("CreateButton", create, creator, "PushCreateRoom", null, "部屋を作る");
 		lobby.createRoomPrefab = create;
 		return panel;
+	}
+
+	/// <summary>A room option the user types: an InputField showing its text in the Text that RoomSet reads.</summary>
+	static Text Option(string name, GameObject row, string value)
+	{
+		var shown = Text(name, row);
+		var field = shown.gameObject.AddComponent<InputField>();
+		field.textComponent = shown;
+		field.text = value;
+		return shown;
 	}
 
 	static GameObject JoinRetryPanel()

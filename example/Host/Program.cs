@@ -41,6 +41,11 @@ public static class Program
 				break;
 			case "click": case "hover": case "drag": case "type": case "slider":
 				if (!target) { screen.WriteLine("nothing active at " + arg); return true; }
+				if (parts[0] == "type" && !target.GetComponent<InputField>() || parts[0] == "slider" && !target.GetComponent<Slider>())
+				{
+					screen.WriteLine("no " + (parts[0] == "type" ? "InputField" : "Slider") + " at " + arg);
+					return true;
+				}
 				if (parts[0] == "click") Pointer.Click(target);
 				else if (parts[0] == "hover") Pointer.Hover(target);
 				else if (parts[0] == "drag") Pointer.Drag(target, Vector2.zero, new Vector2(10, -10));
@@ -53,12 +58,12 @@ public static class Program
 		return !Engine.QuitRequested;
 	}
 
-	/// <summary>The screen: every active object that carries text, with its path.</summary>
+	/// <summary>The screen: every active object that carries text, with its path (a field's text once, where it shows).</summary>
 	public static void Show(System.IO.TextWriter screen)
 	{
 		foreach (var b in Engine.AllBehaviours(true))
 		{
-			string text = b is Text t ? t.text : b is InputField f ? f.text : null;
+			string text = b is Text t ? t.text : b is InputField f && !f.textComponent ? f.text : null;
 			if (!string.IsNullOrEmpty(text)) screen.WriteLine(Path(b.transform) + ": " + text.Replace("\r", "").Replace("\n", "\\n"));
 		}
 	}
