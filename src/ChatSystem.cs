@@ -115,6 +115,7 @@ public partial class ChatSystem : Photon.MonoBehaviour, IDeselectHandler, ISelec
 
                     //log送信
 					photonView.RPC("SendChat", PhotonTargets.All, new object[]{textOrg});
+					SaveLoad.Data.playerInfo.sendChatTotal++;
         
                     //代替送信
                     sendLog.SendHiScore(PhotonNetwork.player.name, 1, 1f, PhotonNetwork.room.name, sendLog_);

@@ -82,9 +82,10 @@ namespace UnityEngine.EventSystems
 		public void SetSelectedGameObject(GameObject selected)
 		{
 			if (this.selected == selected) return;
+			// As Unity: OnDeselect while the old object is still the selected one, then the new one.
 			var old = currentSelectedGameObject;
-			this.selected = selected;
 			if (old) foreach (var h in old.GetComponents<IDeselectHandler>()) h.OnDeselect(new BaseEventData());
+			this.selected = selected;
 			if (selected) foreach (var h in selected.GetComponents<ISelectHandler>()) h.OnSelect(new BaseEventData());
 		}
 	}

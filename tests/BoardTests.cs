@@ -90,6 +90,7 @@ public class BoardTests
 		Play.Do("type /GameAdmin/ChatSystem_Box/ChatInput こんにちは", "key Return");
 		Assert.Equal("ゲスト団子> こんにちは", Play.Text("/GameAdmin/ChatSystem_Box/Log/ChatLine(Clone)/Text"));
 		Assert.Equal("", input.text);
+		Assert.Equal(1, SaveLoad.Data.playerInfo.sendChatTotal);
 		Assert.True(Play.Requested("room=" + WebUtility.UrlEncode("ちゃっと部屋") + "&text=" + WebUtility.UrlEncode("こんにちは")));
 		Play.Do("key Return");
 		Assert.False(input.interactable);

@@ -77,15 +77,19 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void ANameTypedIsSavedAndBecomesThePhotonName()
+	public void ANameCommitsOnASecondClickOrOnLeavingTheFieldIsSavedAndBecomesThePhotonName()
 	{
+		const string Name = Profile + "/Name/NameInput";
 		Play.InLobby();
-		Assert.Equal("ゲスト団子", Play.Text(Profile + "/Name/NameInput"));
-		Play.Do("click " + Profile + "/Name", "type " + Profile + "/Name/NameInput だんご", "key Return");
+		Assert.Equal("ゲスト団子", Play.Text(Name));
+		Play.Do("click " + Name, "type " + Name + " きなこ", "click " + Name);
 		SaveLoad.Load();
-		Assert.Equal("だんご", SaveLoad.Data.playerInfo.name);
+		Assert.Equal("きなこ", SaveLoad.Data.playerInfo.name);
+		Play.Do("click " + Name, "type " + Name + " ごま", "click " + Profile + "/TutorialButton");
+		Play.InLobby(keepSave: true);
+		Assert.Equal("ごま", Play.Text(Name));
 		Play.Do("click " + Play.Create + "/CreateButton");
-		Assert.Equal("だんご", PhotonNetwork.playerName);
+		Assert.Equal("ごま", PhotonNetwork.playerName);
 	}
 
 	[Fact]

@@ -15,6 +15,9 @@ public class MenuTests
 		Assert.Equal(0.8f, GameManagers.Value.VolumeSe);
 		Assert.Equal(0.3f, GameManagers.Sound.ChangeBgmVolume);
 		Assert.Equal("8.0", Play.Text(Panel + "/VolumeWindow/SeSlider/Value"));
+		GameManagers.Sound.PlayAudio_ready(new AudioClip("se", 1));
+		Play.Do("wait 0.1");
+		Assert.Equal(0.8f, Play.At("/GameAdmin/SoundManager/SePlayers/SePlayer(Clone)").GetComponent<AudioSource>().volume);
 		Play.Do("click " + Panel + "/VolumeButton");
 
 		Play.Fresh(keepSave: true);

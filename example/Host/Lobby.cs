@@ -131,8 +131,11 @@ public static partial class Scenes
 		var check = Add<CheckNewIcon>("CheckNewIcon", profile);
 		check.getNewIconSe = Clip("getNewIcon");
 
-		var name = Add<NameChange>("Name", profile);
-		name.inputName = Input("NameInput", name.gameObject);
+		// The name field handles its own clicks and deselection; it starts not interactable, as
+		// NameChange leaves it after each commit.
+		var nameInput = Input("NameInput", Go("Name", profile));
+		nameInput.interactable = false;
+		nameInput.gameObject.AddComponent<NameChange>().inputName = nameInput;
 
 		var icons = Add<IconList>("IconList", profile);
 		icons.iconSprite = sprites;

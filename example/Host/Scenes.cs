@@ -48,13 +48,14 @@ public static partial class Scenes
 		var managers = admin.AddComponent<GameManagers>();
 		Go("InputManager", admin).AddComponent<InputManager>();
 
-		// Sound: the BGM source, one-shot SE players made from a prefab.
+		// Sound: the BGM source, one-shot SE players made from a prefab (its SoundChanger sets the SE volume).
 		var soundGo = Go("SoundManager", admin);
 		var sound = soundGo.AddComponent<SoundManager>();
 		soundGo.AddComponent<AudioSource>().clip = Clip("bgm");
 		var sePlayer = Prefab("SePlayer");
 		sePlayer.AddComponent<AudioSource>();
 		sePlayer.AddComponent<SePlayer>();
+		sePlayer.AddComponent<SoundChanger>();
 		sound.sePlayerPrefab = sePlayer;
 		sound.sePlayerContents = Go("SePlayers", soundGo).transform;
 		sound.SeObjectsParent = new[] { sound.sePlayerContents.gameObject };
