@@ -128,10 +128,16 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<HttpResponseMessage> request;
 		string body, fault;
+		bool waited;
 		public WWW(string url) { request = client.GetAsync(url); }
 		public bool isDone { get { return request.IsCompleted; } }
-		/// <summary>The frame loop waits (in real time, at most 15 s) for a download a coroutine yields, so game time does not outrun the network.</summary>
-		internal void Settle() { try { request.Wait(TimeSpan.FromSeconds(15)); } catch (AggregateException) { } }
+		/// <summary>The frame loop waits once (in real time, at most 15 s) for a download a coroutine yields, so game time does not outrun the network; past that, frames run while it is pending.</summary>
+		internal void Settle()
+		{
+			if (waited) return;
+			waited = true;
+			try { request.Wait(TimeSpan.FromSeconds(15)); } catch (AggregateException) { }
+		}
 		public override bool keepWaiting { get { return !isDone; } }
 		public string text { get { Finish(); return body ?? ""; } }
 		public string error { get { Finish(); return fault; } }

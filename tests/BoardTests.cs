@@ -97,6 +97,22 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void ChatKeysOnTheTitleAndInTheLobbyLogNoError()
+	{
+		var log = new System.IO.StringWriter();
+		System.Console.SetError(log);
+		try
+		{
+			Play.Fresh();
+			Play.Do("key Return", "type /GameAdmin/ChatSystem_Box/ChatInput やあ", "key Return");
+			Play.InLobby();
+			Play.Do("key Return", "type /GameAdmin/ChatSystem_Box/ChatInput やあ", "key Return");
+		}
+		finally { System.Console.SetError(System.IO.TextWriter.Null); }
+		Assert.DoesNotContain("Error: ", log.ToString());
+	}
+
+	[Fact]
 	public void RecruitingOpensTheTweetAddressWithTheEscapedMessage()
 	{
 		Play.InRoom();

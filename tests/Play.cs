@@ -17,12 +17,13 @@ static class Play
 	static readonly string root = Repo();
 	public static readonly string WebRoot = Directory.CreateTempSubdirectory("dango-web").FullName;
 	public static readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
-	static readonly int port = FreePort();
+	/// <summary>The web stand-in's port, behind HTTP_PROXY.</summary>
+	public static readonly int Port = FreePort();
 	static Process web;
 
 	static Play()
 	{
-		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + port);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + Port);
 		Console.SetError(TextWriter.Null);
 		Scenes.Register();
 		StartWeb();
@@ -49,14 +50,14 @@ static class Play
 	{
 		var info = new ProcessStartInfo("python3") { RedirectStandardOutput = true, UseShellExecute = false };
 		info.ArgumentList.Add(Path.Combine(root, "stubs", "web", "server.py"));
-		info.ArgumentList.Add(port.ToString());
+		info.ArgumentList.Add(Port.ToString());
 		info.ArgumentList.Add(WebRoot);
 		web = Process.Start(info);
 		web.OutputDataReceived += (s, e) => { if (e.Data != null) Requests.Enqueue(e.Data); };
 		web.BeginOutputReadLine();
 		for (int i = 0; i < 100; i++)
 		{
-			try { new TcpClient("127.0.0.1", port).Dispose(); return; }
+			try { new TcpClient("127.0.0.1", Port).Dispose(); return; }
 			catch (SocketException) { System.Threading.Thread.Sleep(50); }
 		}
 	}

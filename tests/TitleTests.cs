@@ -1,3 +1,6 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -33,18 +36,22 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void WithoutTheServerTheCheckFailsAfterTheTimeOut()
+	public void AgainstAServerThatNeverAnswersTheCheckFailsAtItsTimeOut()
 	{
 		Play.Fresh();
 		Play.StopWeb();
+		var silent = new TcpListener(IPAddress.Loopback, Play.Port);   // takes connections, answers none
+		silent.Start();
+		var clock = Stopwatch.StartNew();
 		try
 		{
 			Play.Do("click /Canvas/TitlePanel", "wait 9");
 			Assert.Equal("", Play.Text(Status) ?? "");
-			Play.Do("wait 1.5");
+			Play.Do("wait 2");
 			Assert.Equal("バージョンの取得に失敗しました。もう一度お試し下さい。", Play.Text(Status));
+			Assert.InRange(clock.Elapsed.TotalSeconds, 0, 20);
 		}
-		finally { Play.StartWeb(); }
+		finally { silent.Stop(); Play.StartWeb(); }
 	}
 
 	[Theory]

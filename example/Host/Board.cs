@@ -129,7 +129,7 @@ public static partial class Scenes
 		recruit.AddComponent<Button>().onClick.AddPersistent(recruit.AddComponent<TwitterSend>(), "GP_OpenTwitterInfo");
 		Text("Text", recruit, "募集する");
 
-		ChatWindow(admin.Find("ChatSystem_Box").gameObject);
+		ChatWindow(Go("ChatSystem_Box", admin));
 	}
 
 	static GameObject[] CardFaces(int dir)
@@ -228,10 +228,15 @@ public static partial class Scenes
 		menu.objBox[(int)MenuManager.enMenu.popupPracticeInfo] = practice;
 	}
 
-	/// <summary>The chat window on ChatSystem_Box: its own view, log rows, the SendLog copy, drag and resize.</summary>
+	/// <summary>The chat window, the board's only (its RPC needs a room): input, log rows, its own view, the SendLog copy, drag and resize.</summary>
 	static void ChatWindow(GameObject box)
 	{
-		var chat = box.GetComponent<ChatSystem>();
+		var chat = box.AddComponent<ChatSystem>();
+		chat.chatInputBox = Input("ChatInput", box);
+		chat.logContents = Go("Log", box).transform;
+		var log = Prefab("ChatLine");
+		log.AddComponent<ChatLog>().messageText = Text("Text", log);
+		chat.chatPrefab = log;
 		chat.photonView = box.AddComponent<PhotonView>();
 		chat.sendLog = box.AddComponent<SendLog>();
 		chat.sendLog.url = SendLogUrl;

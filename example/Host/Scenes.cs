@@ -84,15 +84,6 @@ public static partial class Scenes
 		value.AddComponent<ModeManager>();
 		value.AddComponent<MoveManager>();
 
-		// Chat: the box every scene has; the board scene gives it a log and a view.
-		var chatGo = Go("ChatSystem_Box", admin);
-		var chat = chatGo.AddComponent<ChatSystem>();
-		chat.chatInputBox = Input("ChatInput", chatGo);
-		chat.logContents = Go("Log", chatGo).transform;
-		var log = Prefab("ChatLine");
-		log.AddComponent<ChatLog>().messageText = Text("Text", log);
-		chat.chatPrefab = log;
-
 		// The fade overlay that SceneManager.SceneChange_fadeout uses (kept across scenes).
 		var fade = Go("FadeCamera", (Transform)null);
 		fade.AddComponent<Camera>();
