@@ -15,8 +15,8 @@ public static partial class Scenes
 		var lobby = Go("Lobby", canvas);
 		Button("BackTitleButton", lobby, lobby.AddComponent<BackTitle>(), "GP_BackTitle", null, "タイトルへ");
 
-		// PhotonManager is a scene object where RPCTest looks for it, one a lobby (its Awake keeps
-		// only a root parent across scenes); the parents of its packages are scene objects.
+		// PhotonManager is a scene object at the place RPCTest names, so each lobby has one (its
+		// Awake keeps only a root parent across scenes); the parents of its packages are scene objects.
 		var photonGo = Go("photonManager", Go("NetworkManager", admin));
 		photonGo.AddComponent<PhotonView>();
 		var photon = photonGo.AddComponent<PhotonManager>();
