@@ -1096,6 +1096,8 @@ public class BoardManager : MonoBehaviour {
                 Vector2 getPos = AddEvent(add_type, 0);
 
                 Debug.Log("SupplementEvents : " + getPos);
+                // AddEvent has set the tile; a tile of another type means it gave up (no free tile).
+                if (tileList[(int)getPos.y][(int)getPos.x].type != add_type) break;
                 // pos 情報の登録と共に、イベント登録を行う
                 stBOARD_STATUS addStatus = tileList[(int)getPos.y][(int)getPos.x];
                 addStatus.type = add_type;

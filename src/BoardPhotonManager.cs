@@ -134,8 +134,8 @@ public class BoardPhotonManager : Photon.MonoBehaviour
     /// <summary>
     /// 部屋の公開状態を変更する
     /// </summary>
-    /// <param name="isLocke"></param>
-    public void ChangeRoomOpen(bool isLocke)
+    /// <param name="isOpen"></param>
+    public void ChangeRoomOpen(bool isOpen)
     {
         Debug.LogWarning("部屋に鍵をかけました");
         if (PhotonNetwork.connectionStateDetailed != PeerState.Joined)
@@ -149,7 +149,7 @@ public class BoardPhotonManager : Photon.MonoBehaviour
             Debug.LogWarning("マスター以外が鍵をかけました（中断しません）。 - ChangeRoomOpen");
        }
 
-        PhotonNetwork.room.open = isLocke;
+        PhotonNetwork.room.open = isOpen;
     }
 
 
@@ -477,7 +477,7 @@ public class BoardPhotonManager : Photon.MonoBehaviour
         //新しいプレイヤーにPhotonNetwork.player.IDを宛先の情報として送る
 
         //new, old全員がIDとSendを受け取る
-        photonView.RPC("ReceivePlayerIconId", PhotonTargets.MasterClient
+        photonView.RPC("SendPlayerInfo", PhotonTargets.MasterClient
             , publish_id
             , target_photon_id
         );

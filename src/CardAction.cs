@@ -52,7 +52,7 @@ public class CardAction : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 		/////////////////////////////
 		//	手前に表示
 		/////////////////////////////
-		transform.SetParent(transform.parent);	//	一個上の親に戻る
+		transform.SetAsLastSibling();	//	兄弟の最後（手前）へ
 
 
 		/////////////////////////////

@@ -23,13 +23,14 @@ public class CreateRoomInit : MonoBehaviour {
 			// Invoking with zero delay runs the copy after the new scene's startup rather than
 			// within this callback.
 			Invoke("StartingInit",0.0f);
-			// Destroying here means the settings are applied only on the first load after Start.
-			Destroy(gameObject);	//初回Loadのみ
 		}
 	}
 
 	//ゲームマネージャメンバ変数に、ルーム設定の初期を代入
 	private void StartingInit(){
+		// Destroyed once the invoke has come, so the settings are applied only on the first load
+		// after Start.
+		Destroy(gameObject);	//初回Loadのみ
 		GameManagers.PlayerList.defaultColorsCount = defaultDangoCount;
 		GameManagers.PlayerList.addDangosWithTurn = addDangos;
 		GameManagers.PlayerList.addEnemysWithTurn= addEnemys;

@@ -53,20 +53,20 @@ public class GameAdmin : MonoBehaviour
         //次のステータス
         public enSTATUS nextMode
         {
-            get { return this.flgStatus; }
+            get { return this.nextStatus; }
             set
             {
-                this.flgStatus = value;
+                this.nextStatus = value;
             }
         }
 
         //主態変更を行うまでの時間
         public float nextTime
         {
-            get { return this.timeChanged; }
+            get { return this.timeNext; }
             set
             {
-                this.timeChanged = value;
+                this.timeNext = value;
             }
         }
 

@@ -20,8 +20,8 @@ public class NotificationObject<T> : IDisposable where T : IComparable {
         set
         {
             // Listeners fire only when CompareTo reports a change, so assigning an equal value
-            // stays silent.
-            if (data.CompareTo(value) != 0)
+            // stays silent; the first value of a reference type is always a change.
+            if (data == null || data.CompareTo(value) != 0)
             {
                 data = value;
                 Notice();

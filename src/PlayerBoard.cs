@@ -380,12 +380,13 @@ public class PlayerBoard
         // 団子の数でアニメーションが切り替わる
         Animator _pinchAnime = panelInfo.colors.dangoTrans.GetComponent<Animator>();
         if(_pinchAnime) {
-            // In the 1-or-less and 3-or-more branches only one flag is set true and the other is
-            // left as it was; only a count of exactly 2 clears both.
+            // 1 or less sets pinch, 3 or more sets reach, each clearing the other; 2 clears both.
             if(panelInfo.colors.CountDango <= 1) {
                 _pinchAnime.SetBool("isPinch", true);
+                _pinchAnime.SetBool("isReach", false);
             }else if(panelInfo.colors.CountDango >= 3) {
                 _pinchAnime.SetBool("isReach", true);
+                _pinchAnime.SetBool("isPinch", false);
             }else {
                 _pinchAnime.SetBool("isPinch", false);
                 _pinchAnime.SetBool("isReach", false);
@@ -396,10 +397,8 @@ public class PlayerBoard
 
     public void IconUpdate(Sprite icon_sprite) {
         UI.Image _temp = panelInfo.playerIcon;
-        // If the old sprite or the new icon_sprite is null, reading its name in the log throws,
-        // but only after the sprite has already been replaced.
         Sprite _temp_spr = panelInfo.playerIcon.sprite;
         panelInfo.playerIcon.sprite = icon_sprite;
-        Debug.Log("IconUpdate> / 名前：" + panelInfo.playerName.text + "/ 変更前画像：" + _temp_spr.name + "/ 変更後画像：" + panelInfo.playerIcon.sprite.name);
+        Debug.Log("IconUpdate> / 名前：" + panelInfo.playerName.text + "/ 変更前画像：" + (_temp_spr ? _temp_spr.name : "") + "/ 変更後画像：" + (icon_sprite ? icon_sprite.name : ""));
     }
 }

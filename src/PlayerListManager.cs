@@ -958,14 +958,14 @@ public class PlayerListManager : MonoBehaviour
 	public bool IsAllMatchPlayerMode()
 	{
 		bool isReady = true;
-		int mode = -1;
+		int? mode = null;
 		
 		foreach ( stPLAYER_INFO player in playerList_mst )
 		{
 			if ( player.entrant != enENTRANT.player ) { continue; }
 			// The first human's mode sets the value the others must match; CPUs and spectators are
 			// ignored.
-			if ( mode < 0 ) { mode = player.modeReceive; }
+			if ( mode == null ) { mode = player.modeReceive; }
 			if ( player.modeReceive != mode ) { isReady = false; break; }
 		}
 		return( isReady );

@@ -204,8 +204,7 @@ public class RoomSet : MonoBehaviour
 
 		//何個できるかを、DontDestroyOnLoadのgameObjectから参照する
 		if (lobbyOption.dangoCountText)	{	dangoCount	= int.Parse(lobbyOption.dangoCountText.text);}
-		// addDangos is fixed at 18 whenever its Text is assigned; the Text content is not read.
-		if (lobbyOption.addDangosText)	{	addDangos	= 18;	}
+		if (lobbyOption.addDangosText)	{	addDangos	= int.Parse(lobbyOption.addDangosText.text);}
 		if (lobbyOption.addEnemysText)	{	addEnemys	= int.Parse(lobbyOption.addEnemysText.text);}
 		
 		// The option holder is spawned before the room is requested, so its values exist when the

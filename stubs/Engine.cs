@@ -89,6 +89,7 @@ namespace UnityEngine
 			foreach (var g in roots.Except(kept).ToList()) Wake(g);
 			FlushDestroy();
 			foreach (var b in AllBehaviours(true)) Send(b, "OnLevelWasLoaded", index);
+			FlushDestroy();
 			inFrame = wasInFrame;
 		}
 

@@ -165,6 +165,7 @@ namespace UnityEngine
 			Engine.Wake(gameObject);
 		}
 		public Transform GetChild(int index) { return children[index]; }
+		public void SetAsLastSibling() { if (parentTrans != null) { parentTrans.children.Remove(this); parentTrans.children.Add(this); } }
 		public Transform Find(string name) { return Engine.FindPath(this, name, false); }
 		public Transform FindChild(string name) { return Find(name); }
 		public void Rotate(Vector3 axis, float angle) { }

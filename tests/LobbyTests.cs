@@ -27,7 +27,7 @@ public class LobbyTests
 	{
 		Play.InLobby();
 		var screen = new StringWriter();
-		Play.Do("type " + Play.Create + "/Players 2", "type " + Play.Create + "/Dangos 2", "type " + Play.Create + "/RoomNameInput おだんご部屋");
+		Play.Do("type " + Play.Create + "/Players 2", "type " + Play.Create + "/Dangos 2", "type " + Play.Create + "/AddDangos 5", "type " + Play.Create + "/RoomNameInput おだんご部屋");
 		Assert.True(Program.Command("type " + Play.Create + "/CreateButton 5", screen));
 		Assert.Equal("no InputField at " + Play.Create + "/CreateButton", screen.ToString().Trim());
 		Play.Do("click " + Play.Create + "/CreateButton", "wait 3");
@@ -36,7 +36,7 @@ public class LobbyTests
 		Assert.Equal("2", Play.Text("/Canvas/Room/MaxPlayers"));
 		Assert.True(PhotonNetwork.isMasterClient);
 		Assert.Equal("2", Play.Text("/Canvas/Players/List/PlayerPanel(Clone)/Colors/Value"));
-		Assert.Equal(18, GameManagers.PlayerList.addDangosWithTurn);
+		Assert.Equal(5, GameManagers.PlayerList.addDangosWithTurn);
 		Assert.Equal(8, GameManagers.PlayerList.addEnemysWithTurn);
 	}
 

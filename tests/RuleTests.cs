@@ -61,4 +61,31 @@ public class RuleTests
 		Assert.False(board.IsMoveSafety((int)BoardManager.enCHAR_DIR.down, 2, origin));
 		Assert.False(board.IsMoveSafety((int)BoardManager.enCHAR_DIR.left, 1, origin));
 	}
+
+	[Fact]
+	public void ANotifierOfAReferenceTypeTakesItsFirstValueAndTellsOnlyChanges()
+	{
+		var told = new List<string>();
+		var name = new NotificationObject<string>("あん");
+		name.action += told.Add;
+		name.Value = "あん";
+		name.Value = "きなこ";
+		Assert.Equal(new[] { "きなこ" }, told);
+		new NotificationObject<string>().Value = "ごま";
+	}
+
+	[Fact]
+	public void PlayerModesMatchOnlyWhenEveryHumanHasReportedTheSameOne()
+	{
+		Engine.Reset();
+		var list = new GameObject("PlayerList").AddComponent<PlayerListManager>();
+		foreach (var mode in new[] { -1, 2, 2 })
+			list.playerList_mst.Add(new PlayerListManager.stPLAYER_INFO { entrant = PlayerListManager.enENTRANT.player, modeReceive = mode });
+		list.playerList_mst.Add(new PlayerListManager.stPLAYER_INFO { entrant = PlayerListManager.enENTRANT.cpu, modeReceive = 5 });
+		Assert.False(list.IsAllMatchPlayerMode());
+		var first = list.playerList_mst[0];
+		first.modeReceive = 2;
+		list.playerList_mst[0] = first;
+		Assert.True(list.IsAllMatchPlayerMode());
+	}
 }
