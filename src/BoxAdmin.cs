@@ -186,9 +186,11 @@ public class BoxAdmin : MonoBehaviour {
 		if(objSE_value && objBGM_value && mngAdmin) {
 			int SE = (int)objSE_value.GetComponent<Slider>().value;
 			int BGM = (int)objBGM_value.GetComponent<Slider>().value;
-			// Slider value 0 becomes -1, but SE and BGM go no further than this block.
+			// Slider value 0 becomes -1; the values are kept in intSliderSE and intSliderBGM.
 			if(SE == 0) SE = -1;
 			if(BGM == 0) BGM = -1;
+			intSliderSE = SE;
+			intSliderBGM = BGM;
 		}
 		// The sound manager is refreshed even when the slider objects or GameAdmin are missing.
 		Transform soundObj = this.gameObject.transform.Find("/GameAdmin/SoundManager");

@@ -31,13 +31,14 @@ public class EnemyManager : MonoBehaviour
 	public GameObject dummyObject;
 	public float intervalDefault = 4.0f;
 	public List<stENEMY> stEnemys = new List<stENEMY>();
-	private stENEMY moreFall = new stENEMY();
+	private stENEMY moreFall = new stENEMY { addtimar = -0.1f };	// MoreFallまで停止
 	
 	void Update()
 	{
 		if(CheckObject()){
 			Debug.Log("オブジェクト追加！！");
 		}
+		RunMoreFall();
 		
 	}//void Update()
 
@@ -67,7 +68,7 @@ public class EnemyManager : MonoBehaviour
 			
 			parameter.interval	= intervalDefault;
 			parameter.addtimar	= intervalDefault;
-			moreFall.addtimar = intervalDefault;
+			moreFall.addtimar = -0.1f;	// MoreFallまで停止
 			parameter.prefab	= go;
 			parameter.parent	= dummyObject;
 			// The type comes from the position among non-null prefabs, so a null slot shifts every
@@ -149,10 +150,10 @@ public class EnemyManager : MonoBehaviour
 			}
 			if(parameter.addtimar <= 0f)
 			{
-				// The countdown resets to intervalDefault, not to the entry's interval. With the
-				// default of 4, each type spawns about every 4 seconds, the first about 4 seconds
-				// after Start.
-				parameter.addtimar = intervalDefault;
+				// The countdown resets to the entry's interval (intervalDefault until ChangeFallWait).
+				// With the default of 4, each type spawns about every 4 seconds, the first about 4
+				// seconds after Start.
+				parameter.addtimar = parameter.interval;
 				isReq = true;
 			}
 			stEnemys[idx] = parameter;

@@ -158,17 +158,17 @@ public class GridAdmin : MonoBehaviour {
 	private int GetLowFreeId() {
 		int id = 0;
 		List<stINFO> wkInfo = new List<stINFO>();
-		// wkInfo is the same list as gridInfo_mst, so sorting it also sorts the stored rows.
-		wkInfo = gridInfo_mst;
+		// wkInfo is a copy, so sorting it leaves the stored rows in the order they were added.
+		wkInfo = new List<stINFO>(gridInfo_mst);
 		// サイズの上限に達した場合の処理
 		if(gridParts.maxCount <= gridInfo_mst.Count) {
 			switch(gridParts.maxAct) {
 				case enMAX_ACT.stop:
 					return -1;		// 失敗
 				case enMAX_ACT.queue_del:
-					// Removes the entry at maxCount-1, after the list is full with maxCount
-					// entries; the removed row's object is left in the scene.
-					gridInfo_mst.RemoveAt(gridParts.maxCount-1);
+					// Removes the oldest row (the first added) with its object.
+					DeleteGrid(gridInfo_mst[0].trans);
+					wkInfo.RemoveAt(0);
 					break;
 
 			}

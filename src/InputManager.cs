@@ -57,9 +57,8 @@ public class InputManager : MonoBehaviour {
 		// 移動速度・角度調整
 		if( playerObject )
 		{
-			// Diagonal input is not normalised: holding W and D pushes with a force of about 22.6
-			// (16 times the square root of 2).
-			speed = 16.0f;
+			// Diagonal input is not normalised: holding W and D pushes with the square root of 2
+			// times PowerSpeed (about 22.6 at the default 16).
 			Vector3 plus_value = new Vector3(0, 0, 0);
 
 			if( Input.GetKey(KeyCode.A))		// 左に移動
@@ -79,7 +78,8 @@ public class InputManager : MonoBehaviour {
 				plus_value.z += -speed;	
 			}
 			
-			playerObject.transform.rigidbody.AddForce(plus_value);
+			// 物理ステップ当たりの力になるよう、フレーム時間で割り振る
+			playerObject.transform.rigidbody.AddForce(plus_value * (Time.deltaTime / Time.fixedDeltaTime));
 
 		}
 

@@ -166,6 +166,7 @@ public class MenuManager : MonoBehaviour {
                 Debug.Log("myList " + myList + myList.type);
                 CloseBox(myList);
             }
+            menuBoxList.Clear();
         }
     }
 
@@ -203,6 +204,7 @@ public class MenuManager : MonoBehaviour {
 			Debug.Log(objActiveBox);
 			if(!objActiveBox) {
 				GetActiveBox();
+				if(!objActiveBox) return;	// 開いているBoxが無い
 			}
 			// Moves the box to the GUI root instead of destroying it; GetActiveBox then takes the
 			// last remaining child.

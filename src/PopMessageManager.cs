@@ -60,7 +60,7 @@ public class PopMessageManager : GridAdmin
 			&& Input.GetKeyDown ( KeyCode.R ) )
 		{
 			Debug.Log ( "[debug]R キーを押下した" ) ;
-			DeleteGrid () ;
+			DeleteMessage () ;
 		}
 
 		CheckLifeTime () ;
@@ -167,5 +167,6 @@ public class PopMessageManager : GridAdmin
 	public void DeleteMessage ()
 	{
 		DeleteGrid () ;
+		drawInfo_mst.Clear () ;
 	}
 }

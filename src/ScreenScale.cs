@@ -13,7 +13,7 @@ public class ScreenScale : MonoBehaviour {
 		int height = (int)((float)Screen.height * scale);
 		if(Screen.height != height)
 		{
-			Screen.SetResolution(width, height, true, 15);
+			Screen.SetResolution(width, height, true);
 		}
 	}
 }

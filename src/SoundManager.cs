@@ -78,6 +78,7 @@ public class SoundManager : MonoBehaviour {
             // Fraction elapsed. With fadeinTime 1 and 0.25 s left, hokan is 0.75, giving 75% of
             // startVolume.
             var hokan = 1f - (fadeinVolume.fadeTime / fadeinTime);
+            if (hokan > 1f) hokan = 1f;     // 最後のフレームで目標を超えない
             fadeinVolume.nowVolume = fadeinVolume.startVolume * hokan;
 
             audio.volume = fadeinVolume.nowVolume;

@@ -75,7 +75,15 @@ public class StageEdit : MonoBehaviour {
 			File.Delete(outputPath);
 		}
 		//ファイル作成
-		outputWriter = new StreamWriter(outputPath, true);
+		try {
+			outputWriter = new StreamWriter(outputPath, true);
+		} catch(Exception e) {
+			// No file, no recording: the switch goes back to idle.
+			Debug.LogWarning("● RecordEditを開始できません：" + e.Message);
+			isRecord = false;
+			transform.GetComponent<Image>().sprite = images[0];
+			return;
+		}
 		//レコードパラ初期化
 		recordPar.no = 1;
 		recordPar.type = 1;
@@ -96,6 +104,13 @@ public class StageEdit : MonoBehaviour {
 		outputWriter.Close();
 	}
 
+	// 記録中にシーンが変わる・終了する場合も閉じる
+	void OnDestroy(){
+		if(isRecord){
+			endRecord();
+		}
+	}
+
 	/**
 	 * Record書き込み
 	 */
@@ -108,7 +123,7 @@ public class StageEdit : MonoBehaviour {
 		recordPar.pos = pos;
 		//CSVに変換
 		string str = recordPar.no + "," + recordPar.time + "," + recordPar.pos + 
-			"," + recordPar.type + "," + recordPar.score + "," + recordPar.speed + "\0";
+			"," + recordPar.type + "," + recordPar.score + "," + recordPar.speed;
 		// No counts rows from 1 and is reset on every new recording.
 		recordPar.no++;
 

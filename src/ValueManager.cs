@@ -54,7 +54,7 @@ public class ValueManager : MonoBehaviour
 		public float GrassDashSpeed;
 		public float GrassGaugeColldown;
 		public bool isGrassDash;
-		public float PowerSpeed;
+		public float PowerSpeed = 16f;
 		public float Speed;
 		public float AddSpeed;
 		public float PowerGrip;

@@ -24,6 +24,7 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return 1f / 60f; } }
+		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static int frameCount { get; internal set; }
 		static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }

@@ -93,6 +93,13 @@ public class MenuTests
 		Play.Do("wait 0.1");
 		Assert.False(Play.At(Play.Menu + "/popupResizeWindow(Clone)"));
 		Assert.Equal(0, menu.GetMenuCount(MenuManager.enMenu.popupResizeWindow));
+
+		menu.AddBox(MenuManager.enMenu.popupResizeWindow, true);
+		menu.DeleteBoxis();
+		Play.Do("wait 0.1");
+		Assert.Equal(0, Play.At(Play.Menu).transform.childCount);
+		menu.SwitchBox(false, 0);
+		Assert.True(menu.AddBox(MenuManager.enMenu.popupResizeWindow, true));
 	}
 
 	[Fact]
@@ -106,5 +113,18 @@ public class MenuTests
 		Assert.DoesNotContain("お知らせ5", Play.Screen());
 		Play.Do("wait 2.1");
 		Assert.Equal(3, Play.At("/Canvas/Messages").transform.childCount);
+	}
+
+	[Fact]
+	public void AFullMessageRowSetToDropTheOldestDropsItWithItsRow()
+	{
+		Play.Fresh();
+		var messages = GameManagers.menu.Message;
+		messages.gridParts.maxAct = GridAdmin.enMAX_ACT.queue_del;
+		for (int i = 0; i < 6; i++) messages.AddMessage("お知らせ" + i);
+		Play.Do("wait 0.1");
+		Assert.Equal(5, Play.At("/Canvas/Messages").transform.childCount);
+		Assert.DoesNotContain("お知らせ0", Play.Screen());
+		Assert.Contains("お知らせ5", Play.Screen());
 	}
 }

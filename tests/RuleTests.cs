@@ -88,4 +88,22 @@ public class RuleTests
 		list.playerList_mst[0] = first;
 		Assert.True(list.IsAllMatchPlayerMode());
 	}
+
+	[Fact]
+	public void EnemiesFallAtTheirChangedIntervalAndMoreFallSpawnsABurst()
+	{
+		Engine.Reset();
+		var enemies = new GameObject("Enemies").AddComponent<EnemyManager>();
+		enemies.setPrefabs = new[] { new GameObject("momiji") };
+		enemies.dummyObject = new GameObject("dummy");
+		Engine.Run(0.1f);
+		var fallen = GameObject.Find("clone_momiji").transform;
+		Assert.Equal(0, fallen.childCount);
+		enemies.ChangeFallWait(EnemyManager.enENEMY.momiji, 1f);
+		Engine.Run(2.5f);
+		Assert.Equal(3, fallen.childCount);
+		enemies.MoreFall(EnemyManager.enENEMY.momiji, 0.5f);
+		Engine.Run(0.6f);
+		Assert.InRange(fallen.childCount, 30, 34);
+	}
 }
