@@ -203,9 +203,9 @@ public class BattleStatus : MonoBehaviour {
 			}
 			else
 			{
-				// Both values are cast to float so the division keeps its fraction; for example 25
+				// The hand count is cast to float so the division keeps its fraction; for example 25
 				// / 8 gives "3.13" with two decimals.
-				float time = (float) SaveLoad.Data.playerInfo.selectedTimeTotal;
+				float time = SaveLoad.Data.playerInfo.selectedTimeTotal;
 				float hands = (float) SaveLoad.Data.playerInfo.selectedHandTotal;
 
 				statusTexts.selectedTimeTotalTxt.text = ( time / hands ).ToString( "f2" );

@@ -827,7 +827,7 @@ public class BoardManager : MonoBehaviour {
         int rand_tileList_x =
         UnityEngine.Random.Range(0, rand_tilelList_y.Count);
 
-        get_pos = new Vector2((float)rand_tileList_x, (float)rand_tileList_y);
+        get_pos = new Vector2(rand_tileList_x, rand_tileList_y);
 
         stBOARD_STATUS tileStatus = tileList[rand_tileList_y][rand_tileList_x];
 

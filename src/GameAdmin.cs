@@ -111,7 +111,7 @@ public class GameAdmin : MonoBehaviour
 
         //ゲーム内の遷移を取得する
         GameObject objGameAdmin = GameObject.Find("/GameAdmin");
-        if ((bool)objGameAdmin)
+        if (objGameAdmin)
         {
             returnValue.admin = objGameAdmin.GetComponent<GameAdmin>();
         }
@@ -122,7 +122,7 @@ public class GameAdmin : MonoBehaviour
 
         //移動等の入力を受けとる
         objGameAdmin = GameObject.Find("/GameAdmin/InputManager");
-        if ((bool)objGameAdmin)
+        if (objGameAdmin)
         {
             returnValue.input = objGameAdmin.GetComponent<InputManager>();
         }
@@ -133,7 +133,7 @@ public class GameAdmin : MonoBehaviour
 
         //ゲーム内変数を受けとる
         objGameAdmin = GameObject.Find("/GameAdmin/ValueManager");
-        if ((bool)objGameAdmin)
+        if (objGameAdmin)
         {
             returnValue.value = objGameAdmin.GetComponent<ValueManager>();
         }
@@ -152,13 +152,13 @@ public class GameAdmin : MonoBehaviour
     public void GameInit()
     {
 
-        if ((bool)objTitle)
+        if (objTitle)
         {
             objTitle.SetActiveRecursively(false);
 
         }
 
-        if ((bool)objPlayer)
+        if (objPlayer)
         {
             objPlayer.SetActiveRecursively(true);
         }

@@ -157,7 +157,7 @@ public class GameManagers : MonoBehaviour
 		GameObject obj1 = GameObject.Find("/GameAdmin/" + buf_end);
 		if( obj1 )
 		{
-			InputComponent = obj1.GetComponent<InputManager>() as InputManager;
+			InputComponent = obj1.GetComponent<InputManager>();
 		}
 		if( !InputComponent )	print( buf_end + "が存在しません。" );
 
@@ -165,7 +165,7 @@ public class GameManagers : MonoBehaviour
 		GameObject obj2 = GameObject.Find("/GameAdmin/" + buf_end);
 		if( obj2 )
 		{
-			SoundComponent = obj2.GetComponent<SoundManager>() as SoundManager;
+			SoundComponent = obj2.GetComponent<SoundManager>();
 		}
 		if( !SoundComponent )	print( buf_end + "が存在しません。" );
 

@@ -96,7 +96,7 @@ public class MoyajiAction : MonoBehaviour
         moayjiInfo.moveSpeed = 0.4f;
 
         if (isDefaultAnime_eatLoop) {
-            Animator _animator = base.gameObject.GetComponent<Animator>();
+            Animator _animator = gameObject.GetComponent<Animator>();
             if(_animator) {
                 _animator.SetBool("_isEatLoop", true);
             }
@@ -119,7 +119,7 @@ public class MoyajiAction : MonoBehaviour
         float speed = this.moayjiInfo.moveSpeed;
 
         // The third argument of iTween.MoveTo is the time taken, in seconds.
-        iTween.MoveTo(base.gameObject, move_pos, speed);
+        iTween.MoveTo(gameObject, move_pos, speed);
 
         this.moayjiInfo.nextAnime = stMOYAJI_INFO.enANIME.isRight;
         this.AnimeChange();

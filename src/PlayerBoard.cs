@@ -286,7 +286,7 @@ public class PlayerBoard
     /// フェードのアニメーション終了時にフラグを戻す
     /// </summary>
     public void AE_EndAnimation() {
-        Animator _animator = base.gameObject.GetComponent<Animator>();
+        Animator _animator = gameObject.GetComponent<Animator>();
         if(_animator) {
             _animator.SetBool("isFadeOut", false);
             _animator.SetBool("isFadeIn", false);

@@ -41,11 +41,11 @@ public class ReadyButton : Photon.MonoBehaviour
             Debug.Log("RPC:GP_ReadyButton（SendReady）id = " + PhotonNetwork.player.ID + "dir = " + order);
             // 準備OKリスト（ランダム生成）に自分を入れるか判定
             // （プレイヤー番号の決定 - no_testで送る値は無い）
-            GameManagers.BoardPhotonMng.SendReady((int)PhotonNetwork.player.ID, order, 0);
+            GameManagers.BoardPhotonMng.SendReady(PhotonNetwork.player.ID, order, 0);
             // When alone, a second call with -1 is sent right after the first one.
             if (PhotonNetwork.playerList.Length <= 1)
             {
-                GameManagers.BoardPhotonMng.SendReady((int)PhotonNetwork.player.ID, -1, 0);
+                GameManagers.BoardPhotonMng.SendReady(PhotonNetwork.player.ID, -1, 0);
             }
         }
         // ルームに入っていないでか？

@@ -5,12 +5,12 @@ public class ScreenScale : MonoBehaviour {
 	void Start () {
 		// The scale is capped at 1, so it only shrinks. For example, 3840x2160 with maxHeight 1024
 		// becomes 1820x1024.
-		float scale = (float)maxHeight / (float)Screen.height;
+		float scale = (float)maxHeight / Screen.height;
 		if(scale > 1f){
 			scale = 1f;
 		}
-		int width = (int)((float)Screen.width * scale);
-		int height = (int)((float)Screen.height * scale);
+		int width = (int)(Screen.width * scale);
+		int height = (int)(Screen.height * scale);
 		if(Screen.height != height)
 		{
 			Screen.SetResolution(width, height, true);

@@ -7,7 +7,7 @@ public class SoundChanger : MonoBehaviour
 
         //シーンに存在する
         Transform objAdmin = this.transform.Find("/GameAdmin");
-        if ((bool)objAdmin)
+        if (objAdmin)
         {
             mngAdmin = objAdmin.GetComponent<GameAdmin>();
         }
@@ -39,7 +39,7 @@ public class SoundChanger : MonoBehaviour
                     break;
 
                 default:
-                    Debug.Log("★AudioSourceが存在しません。" + base.name);
+                    Debug.Log("★AudioSourceが存在しません。" + name);
                     break;
             }
         }

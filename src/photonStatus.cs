@@ -66,7 +66,7 @@ public class photonStatus : Photon.MonoBehaviour {
 		// Index 5 is not covered by enDRAWTEXTS and is never shown.
 		string[] drawString = new string[6] { "(none1)", "-", "-", "(none)", "(none)", "(none)" };
 		if (PhotonNetwork.room != null) {
-			drawString [(int)enDRAWTEXTS.roomName] = PhotonNetwork.room.name.ToString ();
+			drawString [(int)enDRAWTEXTS.roomName] = PhotonNetwork.room.name;
 			drawString [(int)enDRAWTEXTS.maxPlayer] = PhotonNetwork.room.maxPlayers.ToString ();
 			drawString [(int)enDRAWTEXTS.nowPlayer] = PhotonNetwork.room.playerCount.ToString ();
 			// Only the first two entries of playerList are shown.
