@@ -515,9 +515,7 @@ public class BoardManager : MonoBehaviour {
     private void PopChar(Vector2 tile_pos)
     {
         // もやたかち登場＆tileへ設置
-        Transform tileTrans;
-
-        tileTrans = tileList[(int)tile_pos.y][(int)tile_pos.x].tileTrans;
+        Transform tileTrans = tileList[(int)tile_pos.y][(int)tile_pos.x].tileTrans;
 
         if (moyajiPlayer.dangoTrans)
         {
@@ -525,9 +523,7 @@ public class BoardManager : MonoBehaviour {
             return;
         }
 
-        GameObject objPlayer;
-
-        objPlayer = CreateGuiObject(moyajiParts.prefab, tileTrans);
+        GameObject objPlayer = CreateGuiObject(moyajiParts.prefab, tileTrans);
 
         RectTransform rc = objPlayer.GetComponent<RectTransform>();
         rc.pivot = Vector2.zero;
@@ -823,9 +819,9 @@ public class BoardManager : MonoBehaviour {
         // 2.Pos（場所判定）
         // 2-1. 場所はランダム生成させてListへの座標情報登録
         int rand_tileList_y = UnityEngine.Random.Range(0, tileList.Count);
-        List<stBOARD_STATUS> rand_tilelList_y = tileList[rand_tileList_y];
+        List<stBOARD_STATUS> rand_tileList_row = tileList[rand_tileList_y];
         int rand_tileList_x =
-        UnityEngine.Random.Range(0, rand_tilelList_y.Count);
+        UnityEngine.Random.Range(0, rand_tileList_row.Count);
 
         get_pos = new Vector2(rand_tileList_x, rand_tileList_y);
 
@@ -875,9 +871,9 @@ public class BoardManager : MonoBehaviour {
 
         // 空のTileがある場所をピックして、いづれかの団子を出す
         var rand_tileList_y = UnityEngine.Random.Range(0, tileList.Count);
-        List<stBOARD_STATUS> rand_tilelList_y = tileList[rand_tileList_y];
+        List<stBOARD_STATUS> rand_tileList_row = tileList[rand_tileList_y];
         int rand_tileList_x =
-        UnityEngine.Random.Range(0, rand_tilelList_y.Count);
+        UnityEngine.Random.Range(0, rand_tileList_row.Count);
 
         // その位置に団子が無ければ団子を出し、あればループする
         if (tileList[rand_tileList_y][rand_tileList_x].type == enBOARD_TYPE.none)
@@ -1203,10 +1199,10 @@ public class BoardManager : MonoBehaviour {
         }
 
         int photonId = GameManagers.BoardPhotonMng.GetYouPhotonId();
-        int thisTuenPlayerId = playerListMng.GetPhotonIdForThisTurnPlayer();
+        int thisTurnPlayerId = playerListMng.GetPhotonIdForThisTurnPlayer();
 
         // 現在実行しているターンのPhotonIDを取得し、比較処理を行う
-        if (!isPractice && photonId == thisTuenPlayerId)
+        if (!isPractice && photonId == thisTurnPlayerId)
         {
             switch (type)
             {
@@ -1658,24 +1654,17 @@ public class BoardManager : MonoBehaviour {
     // 現在のターンのプレイヤーが自分の端末か否かを判定する
     public bool IsThisMoveMyPlayer()
     {
-        bool isThisPlayer;
         int photonId = GameManagers.BoardPhotonMng.GetYouPhotonId();
         // モヤ字を動かしているのがあなたの端末か否か
-        int thisTuenPlayerId = playerListMng.GetPhotonIdForThisTurnPlayer();
-        isThisPlayer = photonId == thisTuenPlayerId;
-
-        return isThisPlayer;
+        int thisTurnPlayerId = playerListMng.GetPhotonIdForThisTurnPlayer();
+        return photonId == thisTurnPlayerId;
     }
 
     // vs-C じゃんけん実行時、周回プレイヤーが操作できるかどうか判定を行う
     public bool IsThisTurnMyPlayer()
     {
-        bool isThisTurnPlayer;
-
         int photonId = GameManagers.BoardPhotonMng.GetYouPhotonId();
         int thisRoundPlayerId = playerListMng.GetPhotonIdForThisRoundPlayer();
-        isThisTurnPlayer = photonId == thisRoundPlayerId;
-
-        return isThisTurnPlayer;
+        return photonId == thisRoundPlayerId;
     }
 }

@@ -243,10 +243,8 @@ public class EnemyManager : MonoBehaviour
 		Vector3	prefab_pos = new Vector3(x, y ,z);
 		
 		// Prefabs to produce (exclude this object, but the Prefab is Instantiated (obj))
-		GameObject add_object;
-
 		//親プレハブ
-		add_object = Instantiate (stEnemys[type].prefab, prefab_pos, Quaternion.identity) as GameObject;
+		GameObject add_object = Instantiate (stEnemys[type].prefab, prefab_pos, Quaternion.identity) as GameObject;
 		// type indexes stEnemys, not setPrefabs, so it must be below stEnemys.Count.
 		add_object.transform.parent=stEnemys[type].parent.transform;
 		

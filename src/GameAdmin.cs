@@ -106,8 +106,7 @@ public class GameAdmin : MonoBehaviour
     /// </summary>
     public static stMANAGERS GetManagers()
     {
-        stMANAGERS returnValue;
-        returnValue = new stMANAGERS();
+        stMANAGERS returnValue = new stMANAGERS();
 
         //ゲーム内の遷移を取得する
         GameObject objGameAdmin = GameObject.Find("/GameAdmin");

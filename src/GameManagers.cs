@@ -145,55 +145,55 @@ public class GameManagers : MonoBehaviour
 
 		// Lookups use absolute paths, so each manager must sit under a root object named exactly
 		// GameAdmin.
-		GameObject obj0 = GameObject.Find("/GameAdmin");
-		if( obj0 )
+		GameObject objAdmin = GameObject.Find("/GameAdmin");
+		if( objAdmin )
 		{
 			// Unlike the other lookups, a missing GameAdmin prints no notice and leaves
 			// AdminComponent at its previous value.
-			AdminComponent = obj0.GetComponent<GameAdmin>();
+			AdminComponent = objAdmin.GetComponent<GameAdmin>();
 		}
 
 		buf_end = "InputManager";
-		GameObject obj1 = GameObject.Find("/GameAdmin/" + buf_end);
-		if( obj1 )
+		GameObject objInput = GameObject.Find("/GameAdmin/" + buf_end);
+		if( objInput )
 		{
-			InputComponent = obj1.GetComponent<InputManager>();
+			InputComponent = objInput.GetComponent<InputManager>();
 		}
 		if( !InputComponent )	print( buf_end + "が存在しません。" );
 
 		buf_end = "SoundManager";
-		GameObject obj2 = GameObject.Find("/GameAdmin/" + buf_end);
-		if( obj2 )
+		GameObject objSound = GameObject.Find("/GameAdmin/" + buf_end);
+		if( objSound )
 		{
-			SoundComponent = obj2.GetComponent<SoundManager>();
+			SoundComponent = objSound.GetComponent<SoundManager>();
 		}
 		if( !SoundComponent )	print( buf_end + "が存在しません。" );
 
 		buf_end = "SceneManager";
-		GameObject obj3 = GameObject.Find("/GameAdmin/" + buf_end);
-		if( obj3 )
+		GameObject objScene = GameObject.Find("/GameAdmin/" + buf_end);
+		if( objScene )
 		{
-			SceneComponent = obj3.GetComponent<SceneManager>();
+			SceneComponent = objScene.GetComponent<SceneManager>();
 		}
 		if( !SceneComponent )	print( buf_end + "が存在しません。" );
 
 		buf_end = "MenuManager";
-		GameObject obj4 = GameObject.Find("/GameAdmin/" + buf_end);
-		if( obj4 )
+		GameObject objMenu = GameObject.Find("/GameAdmin/" + buf_end);
+		if( objMenu )
 		{
-			menuComponent = obj4.GetComponent<MenuManager>();
+			menuComponent = objMenu.GetComponent<MenuManager>();
 		}
 		if( !menuComponent )	print( buf_end + "が存在しません。" );
 
 		buf_end = "ValueManager";
-		GameObject obj5 = GameObject.Find("/GameAdmin/" + buf_end);
-		if( obj5 )
+		GameObject objValue = GameObject.Find("/GameAdmin/" + buf_end);
+		if( objValue )
 		{
 			// Value, Mode and Move all live on the ValueManager object; each missing one prints
 			// the same ValueManager notice.
-			ValueComponent = obj5.GetComponent<ValueManager>();
-			GameModeComponent = obj5.GetComponent<ModeManager>();
-			MoveComponent = obj5.GetComponent<MoveManager>();
+			ValueComponent = objValue.GetComponent<ValueManager>();
+			GameModeComponent = objValue.GetComponent<ModeManager>();
+			MoveComponent = objValue.GetComponent<MoveManager>();
 		}
 		if( !ValueComponent )	print( buf_end + "が存在しません。" );
 		if( !GameModeComponent )	print( buf_end + "が存在しません。" );
@@ -202,10 +202,10 @@ public class GameManagers : MonoBehaviour
         // SaveComponent is never assigned here, so Save returns null unless something sets the
         // property.
         buf_end = "ChatSystem_Box";
-		GameObject obj7 = GameObject.Find("/GameAdmin/" + buf_end);
-		if( obj7 )
+		GameObject objChat = GameObject.Find("/GameAdmin/" + buf_end);
+		if( objChat )
 		{
-            chatComponent = obj7.GetComponent<ChatSystem>();
+            chatComponent = objChat.GetComponent<ChatSystem>();
 		}
 		if( !chatComponent )	print( buf_end + "が存在しません。" );
 	}

@@ -83,9 +83,7 @@ public class GridAdmin : MonoBehaviour {
 		addInfo.trans = myPrefab.transform;
 		var rc = myPrefab.GetComponent<RectTransform>();
 		if(rc) {
-			Vector2 wk_v = new Vector2();
-			wk_v = (float)addInfo.id * gridParts.shiftPivot;
-			rc.pivot += wk_v;
+			rc.pivot += addInfo.id * gridParts.shiftPivot;
 		}
 		gridInfo_mst.Add(addInfo);
 		Debug.Log("AddPlayerPanel - end");

@@ -362,8 +362,7 @@ public class ModeManager : MonoBehaviour {
 
 			//もし非同期処理が実行中だったら
 			if( this.timeNext > 0.0f ){
-				string message;
-				message = "nextMode遷移処理を中断しました（ゲーム続行に支障はありません）（理由：" 
+				string message = "nextMode遷移処理を中断しました（ゲーム続行に支障はありません）（理由：" 
 					+ "nextMode遷移中にGameModeが変更された為" +"）" + this.timeNext;
 
 				Debug.LogWarning( message);
