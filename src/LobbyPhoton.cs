@@ -88,14 +88,14 @@ public class LobbyPhoton : Photon.MonoBehaviour {
 		const float top = 1.0f;
 		const float inter = 0.2f;
         const bool  isForgetAll = false; 
-		float harf = 0.0f;
+		float half = 0.0f;
 
 		//ハーフ用の高さの変化
 		if(isHalf)
 		{
 			// The half flag raises the bottom by 0.1, so the create-room entry is half a slot
 			// tall.
-			harf = 0.5f;
+			half = 0.5f;
 		}
 		
 		/*プレハブ生成
@@ -115,7 +115,7 @@ public class LobbyPhoton : Photon.MonoBehaviour {
 		roomObj.transform.SetParent(putRooms);
 		
 		//計算
-		float height = top - inter*(count+1) + inter*harf;
+		float height = top - inter*(count+1) + inter*half;
 		float highLow = top - inter*(count);
 		Vector2 anc_min = new Vector2(0.0f, height);
 		// Entries fill 96% of the parent width.
